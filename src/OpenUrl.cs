@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class OpenUrl : MonoBehaviour {
+
+    //This opens a specified URL  
+    //Used like this:  
+    //onClick = OpenUrl.OpenAppUrl  
+	public string androidUrl;  
+	public string iosUrl;
+
+	public void OpenAppUrl(){
+        GoogleAnalytics.Client.SendEventHit("Cards", "visit_link", string.Empty, 1, false);
+        Application.OpenURL(androidUrl);  
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class RotateAround : MonoBehaviour {
+
+	public Transform Target;
+
+	private Transform _trans;
+
+    public float Speed = 5;
+
+
+	void Start()
+	{
+		_trans = GetComponent<Transform>(); // Cache it for performance
+	}
+
+	void Update()
+	{
+		_trans.RotateAround(Target.position, Target.up, Speed);
+	}
+}

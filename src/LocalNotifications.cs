@@ -61,8 +61,6 @@ public class LocalNotifications : MonoBehaviour
     {
         if (pause && firstTime == false)
         {
-            firstTime = false;
-
             DateTime tomorrow = DateTime.Now.AddDays(1);
             int randomHour = UnityEngine.Random.Range(18, 21);
 
@@ -83,6 +81,7 @@ public class LocalNotifications : MonoBehaviour
             AndroidNotifications.clearAll();
 
         }
+        firstTime = false;
     }
 
     void OnApplicationQuit()

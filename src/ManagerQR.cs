@@ -7,7 +7,7 @@ using System;
 
 public class ManagerQR : MonoBehaviour {
 
-    string url = "http://codes.example/hanimonz/?code=";
+    public string url = "http://codes.example/hanimonz/?code=";
 
     public TextMeshProUGUI frase;
     public GameObject popup;

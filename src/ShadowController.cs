@@ -111,7 +111,7 @@ public class ShadowController : MonoBehaviour {
                 case "TrainPushUps1H":
                 case "TrainPushUps2H":
                     SetCorrectTransform(_s.PushUps); break;
-                case "BreakDance":
+                case "TrainBreakDance":
                     SetCorrectTransform(_s.BreakDance); break;
 
             }

@@ -176,7 +176,7 @@ public class UIMainController : MonoBehaviour
     /// </summary>
     IEnumerator Start()
     {
-        CodeScanImg.sprite = User.LanguageEnum == User.Languages.En ? CodeSpr : ScanSpr;
+        CodeScanImg.sprite = User.LanguageEnum == User.Languages.English ? CodeSpr : ScanSpr;
         // Transient action flags are cleared on scene load so a reload mid-action cannot leave the
         // menu or character change permanently blocked.
         Character.Selected.IsGoingToSleep = false;
@@ -747,7 +747,7 @@ public class UIMainController : MonoBehaviour
 
     public void ScanScene()
     {
-        if (User.LanguageEnum == User.Languages.En)
+        if (User.LanguageEnum == User.Languages.English)
         {
             ScanOptionsPanel.SetActive(!ScanOptionsPanel.activeInHierarchy);
         }

@@ -196,7 +196,7 @@ public class UITrainingController : MonoBehaviour
 
             // An owner outside the three cases leaves sprite null, which clears the image.
             Sprite sprite = null;
-            if(User.LanguageEnum == User.Language.Spanish)
+            if(User.LanguageEnum == User.Languages.Spanish)
             {
                 switch (User.Owner)
                 {
@@ -387,6 +387,7 @@ public class UITrainingController : MonoBehaviour
 
         private void UpdateMaskStatus()
         {
+            StartCoroutine(FixTimeUpdateMaskStatus());
         }
 
         IEnumerator FixTimeUpdateMaskStatus()

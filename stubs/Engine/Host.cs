@@ -105,7 +105,6 @@ namespace UnityEngine
         public static void Step()
         {
             float dt = FrameTime * Time.timeScale;
-            Time.deltaTime = dt;
             Time.time += dt;
             foreach (MonoBehaviour mb in Behaviours())
                 if (!mb.Started && mb.Enabled)

@@ -108,6 +108,7 @@ public class MainScreenTests : SceneTest
         Main.OpenCloseActionsMenu();
         Host.Run(1.5f);
         Assert.True(On("SleepZone Button"));
+        Assert.False(On("Train Mask Front"));
         Main.OpenCloseActionsMenu();
         Host.Run(1);
         Assert.False(On("SleepZone Button"));
@@ -118,6 +119,7 @@ public class MainScreenTests : SceneTest
         Assert.False(On("Flash Image"));
         Assert.Equal("TrainZone", Pet.CurrentZone);
         Assert.True(On("TrainZone Background"));
+        Assert.True(On("Train Mask Front"));
         Assert.False(On("EatZone Background"));
 
         Main.GoToZone(2);

@@ -73,8 +73,8 @@ namespace UnityEngine
 
         public static void Load(string name)
         {
-            while (Objects.Any(go => !go.KeptOnLoad && go.transform.parent == null))
-                DestroyNow(Objects.First(go => !go.KeptOnLoad && go.transform.parent == null));
+            foreach (GameObject go in Objects.Where(go => !go.KeptOnLoad && go.transform.parent == null).ToArray())
+                DestroyNow(go);
             ToDestroy.Clear();
             Application.loadedLevelName = name;
             Action build;

@@ -166,7 +166,8 @@ public class CaressController : MonoBehaviour
 	{
 		yield return new WaitForSeconds(TimeToRefreshCoin);
 
-		User.CoinsCaress += 1;
+		if (User.CoinsCaress < MaxCoins)
+			User.CoinsCaress += 1;
 		
 		if(User.CoinsCaress < MaxCoins)
 		{

@@ -103,6 +103,16 @@ public class CharacterPanelController : MonoBehaviour
 
 	}
 
+	// Narration that ends on its own restores the music too.
+	void Update()
+	{
+		if(Locutions.SoundImg.sprite == Locutions.SoundMuted && !Locutions.AS.isPlaying)
+		{
+            EventManager.OnVolumeUp();
+			Locutions.SoundImg.sprite = Locutions.SoundActivated;
+		}
+	}
+
 	void SoundUpdate()
 	{
 		Locutions.AS.mute = false;

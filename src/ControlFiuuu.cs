@@ -47,6 +47,11 @@ public class ControlFiuuu : MonoBehaviour {
 		
 	}
 
+	// The final popup stops time; leaving the run by any button starts it again.
+	void OnDestroy () {
+		Time.timeScale = 1;
+	}
+
 	float rotY = 0;
 
 	void FixedUpdate () {

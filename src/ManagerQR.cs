@@ -57,10 +57,8 @@ public class ManagerQR : MonoBehaviour {
 
             if (!User.DoesThatQRCodeExist(realData))
             {
-                User.AddQRCode(realData);
-
                 WWW www = new WWW(url + realData);
-                StartCoroutine(WaitForRequest(www));
+                StartCoroutine(WaitForRequest(www, realData));
             }
             else
             {
@@ -78,7 +76,7 @@ public class ManagerQR : MonoBehaviour {
     }
 
 
-    IEnumerator WaitForRequest(WWW www)
+    IEnumerator WaitForRequest(WWW www, string code)
     {
         Debug.Log("Inside of WaitForRequest");
         yield return www;
@@ -87,6 +85,7 @@ public class ManagerQR : MonoBehaviour {
             Debug.Log("www.error == null");
             if (www.data == "{\"result\":\"ok\"}")
             {
+                User.AddQRCode(code);
                 User.NumCodeQR++;
                 Debug.Log("Codigo valido! NumCodeQR: " + User.NumCodeQR);
 

@@ -10,6 +10,10 @@ public class OpenUrl : MonoBehaviour {
 
 	public void OpenAppUrl(){
         GoogleAnalytics.Client.SendEventHit("Cards", "visit_link", string.Empty, 1, false);
+#if UNITY_IOS
+        Application.OpenURL(iosUrl);
+#else
         Application.OpenURL(androidUrl);  
+#endif
 	}
 }

@@ -43,10 +43,10 @@ public class Screenshot : MonoBehaviour
 
     public string ScreenShotName(int width, int height)
     {
-        return string.Format("{0}/screenshots/{1}-{2}.jpg",
+        return string.Format("{0}/screenshots/{1}-{2}-{3}x{4}.png",
                              Application.dataPath,
                              Application.loadedLevelName,
-                             Resoluion);
+                             Resoluion, width, height);
     }
 
     public void TakeHiResShot()
@@ -109,6 +109,7 @@ public class Screenshot : MonoBehaviour
             RenderTexture.active = null;
             Destroy(rt);
             byte[] bytes = screenShot.EncodeToPNG();
+            Destroy(screenShot);
             string filename = ScreenShotName(width, height);
             System.IO.File.WriteAllBytes(filename, bytes);
             Debug.Log(string.Format("Took screenshot to: {0}", filename));

@@ -463,7 +463,7 @@ public class UIMainController : MonoBehaviour
                         value => ShopPanelRectTransform.anchoredPosition = value,
                         new Vector2(0, -LimitBotRectTransform.rect.height - 190f),
                         0.5f
-                        ).SetEase(Ease.InOutSine).OnComplete(() => ShopPanelRectTransform.gameObject.SetActive(false));
+                        ).SetEase(Ease.InOutSine).OnComplete(() => ShopPanelRectTransform.gameObject.SetActive(_shopOpened));
         }
     }
 

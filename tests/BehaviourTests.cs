@@ -67,6 +67,10 @@ public class BehaviourTests : SceneTest
         panel.ClosePopup();
         Assert.False(panel.Locutions.AS.isPlaying);
         Assert.Same(panel.Locutions.SoundActivated, panel.Locutions.SoundImg.sprite);
+        panel.PlayStopLocution();
+        Host.Run(21);
+        Assert.Equal(1, music.volume);
+        Assert.Same(panel.Locutions.SoundActivated, panel.Locutions.SoundImg.sprite);
 
         EventManager.OnCharacterChange(1);
         Assert.StartsWith(LanguageManager.GetText("kika1"), panel.Text.text);
@@ -281,6 +285,7 @@ public class BehaviourTests : SceneTest
         Host.Run(0.06f);
         Assert.True(File.Exists(Path.Combine(dir, "clip-Iphone4-002.png")));
         Assert.False(File.Exists(Path.Combine(dir, "clip-Iphone4-003.png")));
+        Assert.All(Texture2D.Made, t => Assert.True(t == null));
         Directory.Delete(dir, true);
     }
 

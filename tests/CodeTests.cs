@@ -155,6 +155,9 @@ public class CodeTests : SceneTest
         Assert.True(qr.popup.activeSelf);
         Assert.StartsWith(NoQR, qr.frase.text);
         Assert.Equal(1, User.NumCodeQR);
+        using (CodeServer server = new CodeServer("def"))
+            Scan(server.Url, "def");
+        Assert.Equal(2, User.NumCodeQR);
     }
 
     [Fact]
@@ -164,6 +167,7 @@ public class CodeTests : SceneTest
         using (CodeServer server = new CodeServer("abc"))
             Scan(server.Url, "xyz");
         Assert.Equal(0, User.NumCodeQR);
+        Assert.False(User.DoesThatQRCodeExist("xyz"));
         Assert.False(Find<ManagerQR>().popup.activeSelf);
     }
 

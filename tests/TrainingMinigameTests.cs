@@ -179,6 +179,9 @@ public class TrainingMinigameTests : SceneTest
         Assert.Equal(45f, Character.Selected.Hungry);
         Assert.Equal(48f, Character.Selected.Train);
         Assert.Equal(0f, Time.timeScale);
+        turtle.ChangeLevel2();
+        Host.Run(1.02f);
+        Assert.Equal("2", Find<ControlFiuuu>().textMeters.text);
     }
 
     [Fact]

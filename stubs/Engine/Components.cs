@@ -113,17 +113,20 @@ namespace UnityEngine
         public AudioClip clip;
         public bool mute;
         public float volume = 1;
-        public bool isPlaying { get; private set; }
+        float _end;
+
+        // A clip plays for its length in game time, then stops on its own.
+        public bool isPlaying { get { return Time.time < _end; } }
 
         public void Play()
         {
-            isPlaying = true;
+            _end = Time.time + (clip == null ? 0 : clip.length);
             Played.Add(clip);
         }
 
         public void Stop()
         {
-            isPlaying = false;
+            _end = 0;
         }
 
         public void PlayOneShot(AudioClip clip)
@@ -157,6 +160,9 @@ namespace UnityEngine
 
     public class Texture2D : Object
     {
+        // Every texture made, for the host to read; a destroyed one equals null.
+        public static readonly List<Texture2D> Made = new List<Texture2D>();
+
         readonly int _width;
         readonly int _height;
         readonly byte[] _pixels;
@@ -166,6 +172,7 @@ namespace UnityEngine
             _width = width;
             _height = height;
             _pixels = new byte[width * height * 3];
+            Made.Add(this);
         }
 
         // Nothing is rendered here, so the pixels read stay black.

@@ -167,6 +167,7 @@ namespace UnityEngine
             GUI.Texts.Clear();
             Gizmos.Drawn.Clear();
             AudioSource.Played.Clear();
+            Texture2D.Made.Clear();
             Area730.Notifications.AndroidNotifications.clearAll();
             DG.Tweening.DOTween.Clear();
         }

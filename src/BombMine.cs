@@ -39,7 +39,7 @@ public class BombMine : MonoBehaviour {
 		// Spawns three effects within ±0.5 of the mine on x and y. The sound plays through its own
 		// temporary source, so it outlives the destroyed mine.
 		for(int i = 0; i < 3; i++){
-			GameObject explosion = (GameObject)Instantiate(pExplosion, transform.position + new Vector3(Random.Range(-0.5f, 0.5f), Random.Range(-0.5f, 0.5f), 0), transform.rotation);
+			Instantiate(pExplosion, transform.position + new Vector3(Random.Range(-0.5f, 0.5f), Random.Range(-0.5f, 0.5f), 0), transform.rotation);
 		}
 		DestroyObject(gameObject);
 	}

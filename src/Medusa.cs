@@ -43,7 +43,7 @@ public class Medusa : MonoBehaviour {
 
         for (int i = 0; i < 3; i++)
         {
-            GameObject electric = (GameObject)Instantiate(pElectric, transform.position + new Vector3(Random.Range(-0.5f, 0.5f), Random.Range(-0.5f, 0.5f), 0), transform.rotation);
+            Instantiate(pElectric, transform.position + new Vector3(Random.Range(-0.5f, 0.5f), Random.Range(-0.5f, 0.5f), 0), transform.rotation);
         }
     }
 }

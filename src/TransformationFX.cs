@@ -71,7 +71,7 @@ public class TransformationFX : MonoBehaviour
 		// The extra 180 degrees leaves the new model turned around.
 		_correctCharacter.DOBlendableLocalRotateBy(new Vector3(0, _secondRotations * 360 + 180, 0), _seconds, RotateMode.FastBeyond360).SetEase(Ease.InOutSine).OnComplete(EndRotation);
 		
-		GameObject _magicAura2 = (GameObject)Instantiate (pMagicAura, transform.position - new Vector3(0,2,0), transform.rotation);
+		Instantiate (pMagicAura, transform.position - new Vector3(0,2,0), transform.rotation);
 		
 		_correctCharacter.DOScale(initScale, 3f);
 	}

@@ -193,7 +193,7 @@ public class CaressController : MonoBehaviour
 	/// </summary>
 	private void Elapsed(float s)
 	{
-		User.CoinsCaress += (Int32)Mathf.RoundToInt(s / TimeToRefreshCoin);
+		User.CoinsCaress += Mathf.RoundToInt(s / TimeToRefreshCoin);
 
 		if (User.CoinsCaress >= MaxCoins)
 			User.CoinsCaress = MaxCoins;

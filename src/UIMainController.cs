@@ -539,11 +539,10 @@ public class UIMainController : MonoBehaviour
 
             for (int i = 0; i < MenuButtons.MenuButtons.Length; i++)
             {
-                var ii = i;
-                MenuButtons.MenuButtons[ii].gameObject.SetActive(true);
+                MenuButtons.MenuButtons[i].gameObject.SetActive(true);
                 // Waits a frame after activating each button before starting its tween.
                 yield return new WaitForEndOfFrame();
-                StartCoroutine(MenuButtonsEffect(ii, 0.075f, MenuButtons.MenuButtonsPos[ii]));
+                StartCoroutine(MenuButtonsEffect(i, 0.075f, MenuButtons.MenuButtonsPos[i]));
                 // The animation lock is released 0.3 seconds after the last button starts; with an
                 // empty button array it is never released on open.
                 if (i == MenuButtons.MenuButtons.Length - 1)
@@ -557,8 +556,7 @@ public class UIMainController : MonoBehaviour
         {
             for (int i = 0; i < MenuButtons.MenuButtons.Length; i++)
             {
-                var ii = i;
-                StartCoroutine(MenuButtonsEffect(ii, 0.075f, Vector2.zero));
+                StartCoroutine(MenuButtonsEffect(i, 0.075f, Vector2.zero));
             }
 
             // Buttons are deactivated after 0.5 seconds, once the staggered return tweens have had
@@ -567,8 +565,7 @@ public class UIMainController : MonoBehaviour
 
             for (int i = 0; i < MenuButtons.MenuButtons.Length; i++)
             {
-                var ii = i;
-                MenuButtons.MenuButtons[ii].gameObject.SetActive(false);
+                MenuButtons.MenuButtons[i].gameObject.SetActive(false);
                 _animRunning = false;
             }
         }

@@ -56,13 +56,13 @@ public class ShadowController : MonoBehaviour {
     {
         switch (Character.Selected.Id)
         {
-            case 1:
+            case (int)Character.Names.Zoomi:
                 _s = TSetup.Hedgehog; break;
-            case 2:
+            case (int)Character.Names.Kika:
                 _s = TSetup.Kangaroo; break;
-            case 3:
+            case (int)Character.Names.Oalatu:
                 _s = TSetup.Koala; break;
-            case 4:
+            case (int)Character.Names.Fiuuu:
                 _s = TSetup.Turtle; break;
         }
 

@@ -119,16 +119,16 @@ public class UITrainingController : MonoBehaviour
             // Id and Level are 1-based. Id 2 at level 1 reads CorrectSetupTrain[1].LevelSetup[0],
             // so entries must be ordered by character id.
             int characterPosition = Character.Selected.Id - 1;
-            int zonePosition = Character.Selected.Level - 1;
-            CorrectSetupTrain[characterPosition].Character.localPosition = CorrectSetupTrain[characterPosition].LevelSetup[zonePosition].TreeAbdominal.CharacterPosition;
-            CorrectSetupTrain[characterPosition].ParentMask.localPosition = CorrectSetupTrain[characterPosition].LevelSetup[zonePosition].TreeAbdominal.MaskPosition;
+            int levelPosition = Character.Selected.Level - 1;
+            CorrectSetupTrain[characterPosition].Character.localPosition = CorrectSetupTrain[characterPosition].LevelSetup[levelPosition].TreeAbdominal.CharacterPosition;
+            CorrectSetupTrain[characterPosition].ParentMask.localPosition = CorrectSetupTrain[characterPosition].LevelSetup[levelPosition].TreeAbdominal.MaskPosition;
         }
         else if (Character.Selected.TrainSelectedName == "TrainTreeArms" && Character.Selected.InTrain)
         {
             int characterPosition = Character.Selected.Id - 1;
-            int zonePosition = Character.Selected.Level - 1;
-            CorrectSetupTrain[characterPosition].Character.localPosition = CorrectSetupTrain[characterPosition].LevelSetup[zonePosition].TreeArms.CharacterPosition;
-            CorrectSetupTrain[characterPosition].ParentMask.localPosition = CorrectSetupTrain[characterPosition].LevelSetup[zonePosition].TreeArms.MaskPosition;
+            int levelPosition = Character.Selected.Level - 1;
+            CorrectSetupTrain[characterPosition].Character.localPosition = CorrectSetupTrain[characterPosition].LevelSetup[levelPosition].TreeArms.CharacterPosition;
+            CorrectSetupTrain[characterPosition].ParentMask.localPosition = CorrectSetupTrain[characterPosition].LevelSetup[levelPosition].TreeArms.MaskPosition;
         }
     }
 
